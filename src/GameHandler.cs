@@ -39,23 +39,23 @@ public class GameHandler : MonoBehaviour {
         sceneAudio.Play();
         switch (lvl) {
             case 0:
-                dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Lemonade-Back") as Texture;
-                dude[1].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Lemonade-Front") as Texture;
+                dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Lemonade-Back");
+                dude[1].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Lemonade-Front");
                 break;
             case 1:
-                dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Whacks-Back") as Texture;
-                dude[1].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Whacks-Front") as Texture;
+                dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Whacks-Back");
+                dude[1].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Whacks-Front");
                 break;
             case 2:
-                dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Petro-Back") as Texture;
-                dude[1].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Petro-Front") as Texture;
+                dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Petro-Back");
+                dude[1].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Petro-Front");
                 break;
             case 3:
-                dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-President-Back") as Texture;
-                dude[1].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-President-Front") as Texture;
+                dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-President-Back");
+                dude[1].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-President-Front");
                 break;
             case 4:
-                dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Space-FIN") as Texture;
+                dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Scenario-Space-FIN");
                 dude[1].enabled = false;
                 break;
         }
@@ -119,12 +119,12 @@ public class GameHandler : MonoBehaviour {
                 sceneAudio.Play();
                 // Levels 0 and 1 show the first fail art, later ones the second.
                 if (lvl <= 1) {
-                    dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Fail1") as Texture;
-                    gameOverMessage.mainTexture = Resources.Load<Texture2D>("Textures/Post1") as Texture;
+                    dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Fail1");
+                    gameOverMessage.mainTexture = Resources.Load<Texture2D>("Textures/Post1");
                 }
                 else {
-                    dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Fail2") as Texture;
-                    gameOverMessage.mainTexture = Resources.Load<Texture2D>("Textures/Post2") as Texture;
+                    dude[0].mainTexture = Resources.Load<Texture2D>("Textures/Fail2");
+                    gameOverMessage.mainTexture = Resources.Load<Texture2D>("Textures/Post2");
                 }
                 lvl = 0;
                 count = 0;

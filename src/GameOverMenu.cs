@@ -17,7 +17,7 @@ public class GameOverMenu : MonoBehaviour {
     }
 
    public void RetryButton() {
-        backGround.mainTexture = Resources.Load<Texture2D>("Textures/Welcome2") as Texture;
+        backGround.mainTexture = Resources.Load<Texture2D>("Textures/Welcome2");
         mainMenu.SetActive(true);
         // Only the game-over variant opened menu, so only it hides it.
         if(isGameOver)
