@@ -61,9 +61,9 @@ public class GameHandler : MonoBehaviour {
         }
         // Each level takes four data entries: the intro at 4*lvl, then three questions. Example:
         // lvl 2 uses 8..11. Intro format is "text|minimum"; level 4 has no minimum.
-        string[] temp = dl.data[lvl + (lvl*3)].Split('|');
-        context.text = temp[0];
-        if(lvl<4)min = int.Parse(temp[1]);
+        string[] fields = dl.data[lvl + (lvl*3)].Split('|');
+        context.text = fields[0];
+        if(lvl<4)min = int.Parse(fields[1]);
         // Frees textures of the previous scenario after swapping them out.
         Resources.UnloadUnusedAssets();
     }
@@ -96,12 +96,12 @@ public class GameHandler : MonoBehaviour {
     public void SetQuestion() {
         // Question entry 4*lvl+1+count, count 0..2; fields are three label texts and the correct
         // choice number.
-        string[] temp = dl.data[count + lvl + (lvl * 3)+1].Split('|');
-        qLabels[0].text = temp[0];
-        qLabels[1].text = temp[1];
-        qLabels[2].text = temp[2];
+        string[] fields = dl.data[count + lvl + (lvl * 3)+1].Split('|');
+        qLabels[0].text = fields[0];
+        qLabels[1].text = fields[1];
+        qLabels[2].text = fields[2];
         qLabels[3].text = "What to do now?";
-        answer = int.Parse(temp[3]);
+        answer = int.Parse(fields[3]);
     }
 
     public void Continue() {
