@@ -38,16 +38,16 @@ public class UIViewport : MonoBehaviour
 	{
 		if (topLeft != null && bottomRight != null)
 		{
-			Vector3 worldPos0 = sourceCamera.WorldToScreenPoint(topLeft.position);
-			Vector3 worldPos1 = sourceCamera.WorldToScreenPoint(bottomRight.position);
+			Vector3 topLeftOnScreen = sourceCamera.WorldToScreenPoint(topLeft.position);
+			Vector3 bottomRightOnScreen = sourceCamera.WorldToScreenPoint(bottomRight.position);
 
 			// Viewport rect in 0..1 screen fractions; y starts at bottomRight because screen y
 			// grows upward. Example: 1000x500 screen, corners at (100,400) and (300,100) give
 			// (0.1, 0.2, 0.2, 0.6).
-			Rect rect = new Rect(worldPos0.x / Screen.width,
-				worldPos1.y / Screen.height,
-				(worldPos1.x - worldPos0.x) / Screen.width,
-				(worldPos0.y - worldPos1.y) / Screen.height);
+			Rect rect = new Rect(topLeftOnScreen.x / Screen.width,
+				bottomRightOnScreen.y / Screen.height,
+				(bottomRightOnScreen.x - topLeftOnScreen.x) / Screen.width,
+				(topLeftOnScreen.y - bottomRightOnScreen.y) / Screen.height);
 
 			// Scales ortho size with the rect's height fraction, e.g. 1 * 0.6 = 0.6.
 			float newSize = fullSize * rect.height;
